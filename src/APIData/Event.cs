@@ -50,8 +50,8 @@ namespace LeagueClientAPIAdapter.APIData
         //A trigger may name the local player by the champion played
         private static bool MatchesPlayer(string wanted, string value, string summonerName, string championName)
         {
-            return Matches(wanted, value) || (string.Equals(wanted, championName, StringComparison.OrdinalIgnoreCase)
-                && string.Equals(value, summonerName, StringComparison.OrdinalIgnoreCase));
+            return Matches(wanted, value)
+                || (Matches(wanted, championName) && string.Equals(value, summonerName, StringComparison.OrdinalIgnoreCase));
         }
     }
 }
