@@ -83,14 +83,14 @@ namespace LeagueClientAPIAdapter.Pages
                 {
                     continue;
                 }
-                var cloudFileStream = file.OpenReadStream(maxAllowedSize: 10000000000000);
+                var browserFileStream = file.OpenReadStream(maxAllowedSize: 10000000000000);
                 if (!Directory.Exists("wwwroot/triggerfiles"))
                 {
                     Directory.CreateDirectory("wwwroot/triggerfiles");
                 }
                 var fileStream = File.Create(destinationFilePath);
-                await cloudFileStream.CopyToAsync(fileStream);
-                cloudFileStream.Close();
+                await browserFileStream.CopyToAsync(fileStream);
+                browserFileStream.Close();
                 fileStream.Close();
 
                 await JsRuntime.InvokeVoidAsync("alert", "Files uploaded!");
