@@ -45,7 +45,7 @@ namespace LeagueClientAPIAdapter.Pages
             if (timer == null)
             {
                 ToggleState = "Stop";
-                TimerCallback tm = new TimerCallback(async stateInfo =>
+                timer = new Timer(async stateInfo =>
                 {
                     await GetAPIData();
                     if (data.IsSuccess)
@@ -54,8 +54,7 @@ namespace LeagueClientAPIAdapter.Pages
                         GetHitTriggers();
                     }
                     await InvokeAsync(StateHasChanged);
-                });
-                timer = new Timer(tm, new AutoResetEvent(false), 0, settings.Inverval);
+                }, new AutoResetEvent(false), 0, settings.Inverval);
             }
             else
             {
